@@ -63,7 +63,7 @@ public class CharterDirector : MonoBehaviour
     }
 
     /// <summary>
-    /// Also uses the short prefabs; player 1's fourth ability calls this, player 2's does not.
+    /// Also uses the short prefabs; each player's fourth ability calls this.
     /// </summary>
     public void placeholder4(int player, Vector3 pos, Transform t, Vector2 up)
     {

@@ -49,9 +49,10 @@ public class PauseMenu : MonoBehaviour
     public void LoadMenu()
     {
         // The scene change happens after this method ends, so the reset below still applies.
-        SceneManager.LoadScene("Menu");
-        // Keeps time running in the next scene; Paused stays true.
+        SceneManager.LoadScene("StartMenu");
+        // Keeps time running in the next scene, and the next match starts unpaused.
         Time.timeScale = 1f;
+        Paused = false;
     }
 
     public void QuitGame()

@@ -58,8 +58,7 @@ public class Player2Con : MonoBehaviour
     void Start()
     {
         
-        // Logs player 1's ID, not player 2's.
-        Debug.Log(CharterData.player1ID);
+        Debug.Log(CharterData.player2ID);
 
         renderer = tag.GetComponent<SpriteRenderer>();
 
@@ -252,11 +251,11 @@ public class Player2Con : MonoBehaviour
             coolDown3Bool = false;
             moveSpeed = 15f;
         }
-        // Ability 4 only starts its cooldown for this player and fires nothing.
         if (coolDown4Fire)
         {
             coolDown4Fire = false;
             coolDown4Bool = false;
+            CharDirector.placeholder4(2, orgin.position, orgin, orgin.up);
         }
         if (invul && invulTimer > 0)
         {
