@@ -73,21 +73,24 @@ public static class Program
                 Console.WriteLine("Unknown key: " + unknown);
                 return false;
             }
-            Input.Hold(keys.Select(Enum.Parse<KeyCode>).ToArray());
-            Frames(counted ? frames : 1);
-            Input.Hold();
+            Frames(counted ? frames : 1, keys.Select(Enum.Parse<KeyCode>).ToArray());
             return true;
         }
         Console.WriteLine("Unknown command: " + string.Join(" ", words));
         return false;
     }
 
-    private static void Frames(int count)
+    /// <summary>
+    /// Runs frames with these keys held, then lets go of them.
+    /// </summary>
+    public static void Frames(int count, params KeyCode[] keys)
     {
+        Input.Hold(keys);
         for (int i = 0; i < count; i++)
         {
             Engine.Frame();
         }
+        Input.Hold();
     }
 
     private static void Print()

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Program;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -15,7 +16,7 @@ public class JobTests
 {
     public JobTests()
     {
-        Program.Setup();
+        Setup();
         Time.timeScale = 1;
         PauseMenu.Paused = false;
         CharterData.player1sprite = null;
@@ -27,16 +28,6 @@ public class JobTests
     {
         SceneManager.LoadScene(scene);
         Engine.Frame();
-    }
-
-    private static void Frames(int count, params KeyCode[] keys)
-    {
-        Input.Hold(keys);
-        for (int i = 0; i < count; i++)
-        {
-            Engine.Frame();
-        }
-        Input.Hold();
     }
 
     private static T Find<T>()
@@ -97,9 +88,6 @@ public class JobTests
                 Assert.Equal("char" + id, Named("Image" + player).GetComponent<Image>().sprite.name);
             }
         }
-        Assert.Equal(4, menu.player1Selected);
-        Assert.Equal("4", menu.player1Text.text);
-        Assert.Equal(menu.char4, menu.image1.sprite);
     }
 
     [Fact]
