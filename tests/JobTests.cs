@@ -88,6 +88,9 @@ public class JobTests
                 Assert.Equal("char" + id, Named("Image" + player).GetComponent<Image>().sprite.name);
             }
         }
+        Assert.Equal(4, menu.player1Selected);
+        Assert.Equal("4", menu.player1Text.text);
+        Assert.Equal(menu.char4, menu.image1.sprite);
     }
 
     [Fact]
