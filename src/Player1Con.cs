@@ -92,10 +92,9 @@ public class Player1Con : MonoBehaviour
     private void LateUpdate()
     {
         Vector3 viewPos = transform.position;
-        // The margin adds half the sprite size, so the player may move half its width past the
-        // edge before it stops.
-        viewPos.x = Mathf.Clamp(viewPos.x, bounds.x * -1 - width, bounds.x + width);
-        viewPos.y = Mathf.Clamp(viewPos.y, bounds.y * -1 - height, bounds.y + height);
+        // The margin takes off half the sprite size, so the whole sprite stays on screen.
+        viewPos.x = Mathf.Clamp(viewPos.x, bounds.x * -1 + width, bounds.x - width);
+        viewPos.y = Mathf.Clamp(viewPos.y, bounds.y * -1 + height, bounds.y - height);
         transform.position = viewPos; 
     }
 
@@ -203,8 +202,9 @@ public class Player1Con : MonoBehaviour
             {
                 coolDown3int = coolDown3int - 1;
                 // The boost from ability 3 lasts only while the countdown is 300 or more, so
-                // coolDown3 must be above 300 for the boost to last more than one step.
-                if(coolDown3int < 300)
+                // coolDown3 must be above 300 for the boost to last more than one step; a speed
+                // set since then by ability 2 or a hit is left alone.
+                if(coolDown3int < 300 && moveSpeed == 15f)
                 {
                     moveSpeed = 5f;
                 }

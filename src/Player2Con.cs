@@ -81,9 +81,9 @@ public class Player2Con : MonoBehaviour
     private void LateUpdate()
     {
         Vector3 viewPos = transform.position;
-        // Half the sprite size lets the player go partly off screen.
-        viewPos.x = Mathf.Clamp(viewPos.x, bounds.x * -1 - width, bounds.x + width);
-        viewPos.y = Mathf.Clamp(viewPos.y, bounds.y * -1 - height, bounds.y + height);
+        // Half the sprite size keeps the whole player on screen.
+        viewPos.x = Mathf.Clamp(viewPos.x, bounds.x * -1 + width, bounds.x - width);
+        viewPos.y = Mathf.Clamp(viewPos.y, bounds.y * -1 + height, bounds.y - height);
         transform.position = viewPos;
     }
 
@@ -183,8 +183,9 @@ public class Player2Con : MonoBehaviour
             if (coolDown3int > 0)
             {
                 coolDown3int = coolDown3int - 1;
-                // The boost lasts only while the countdown is 300 or more.
-                if (coolDown3int < 300)
+                // The boost lasts only while the countdown is 300 or more; a speed set since then
+                // by ability 2 or a hit is left alone.
+                if (coolDown3int < 300 && moveSpeed == 15f)
                 {
                     moveSpeed = 5f;
                 }

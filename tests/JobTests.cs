@@ -139,8 +139,8 @@ public class JobTests
         Assert.Equal(aim.y / length, one.up.y, 4);
         Assert.Equal(-aim.x / length, two.up.x, 4);
         Frames(300, KeyCode.D, KeyCode.DownArrow);
-        Assert.Equal(5 * 1920 / 1080f + 0.5f, one.position.x, 4);
-        Assert.Equal(-5.5f, two.position.y, 4);
+        Assert.Equal(5 * 1920 / 1080f - 0.5f, one.position.x, 4);
+        Assert.Equal(-4.5f, two.position.y, 4);
     }
 
     [Fact]
@@ -184,6 +184,9 @@ public class JobTests
         Assert.Equal(15f, player.moveSpeed);
         Frames(1);
         Assert.Equal(5f, player.moveSpeed);
+        Frames(1, KeyCode.Keypad1);
+        Frames(2);
+        Assert.Equal(2.5f, player.moveSpeed);
     }
 
     [Fact]
