@@ -13,9 +13,9 @@ public class Bullet1 : MonoBehaviour
     {
         // A hit on the opposing player consumes the bullet; TakeDamage may ignore it during
         // invulnerability, but the bullet is still destroyed.
-        if (collision.gameObject.TryGetComponent<Player2Con>(out var s))
+        if (collision.gameObject.TryGetComponent<Player2Con>(out var player))
         {
-            s.TakeDamage();
+            player.TakeDamage();
             Destroy(gameObject);
         }
         else

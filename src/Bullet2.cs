@@ -12,9 +12,9 @@ public class Bullet2 : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         // The bullet is destroyed on a hit even when the target is invulnerable.
-        if (collision.gameObject.TryGetComponent<Player1Con>(out var s))
+        if (collision.gameObject.TryGetComponent<Player1Con>(out var player))
         {
-            s.TakeDamage();
+            player.TakeDamage();
             Destroy(gameObject);
         }
         else
