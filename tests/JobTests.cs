@@ -134,12 +134,12 @@ public class JobTests
         Assert.Equal(1, one.position.y, 4);
         Assert.Equal(4, two.position.x, 4);
         Vector3 aim = two.position - one.position;
-        float length = (float)Math.Sqrt(aim.x * aim.x + aim.y * aim.y);
+        float length = MathF.Sqrt(aim.x * aim.x + aim.y * aim.y);
         Assert.Equal(aim.x / length, one.up.x, 4);
         Assert.Equal(aim.y / length, one.up.y, 4);
         Assert.Equal(-aim.x / length, two.up.x, 4);
         Frames(300, KeyCode.D, KeyCode.DownArrow);
-        Assert.Equal(5 * 1920 / 1080f - 0.5f, one.position.x, 4);
+        Assert.Equal(5f * Screen.width / Screen.height - 0.5f, one.position.x, 4);
         Assert.Equal(-4.5f, two.position.y, 4);
     }
 
@@ -162,7 +162,7 @@ public class JobTests
         Player1Con player = Find<Player1Con>();
         Frames(1, KeyCode.B);
         Frames(1);
-        Assert.Equal(new[] { 240f, 255f, 285f, 300f }, All<Bullet1>().Select(b => (float)Math.Round(b.transform.rotation.eulerAngles.z)).OrderBy(z => z));
+        Assert.Equal(new[] { 240f, 255f, 285f, 300f }, All<Bullet1>().Select(b => MathF.Round(b.transform.rotation.eulerAngles.z)).OrderBy(z => z));
         Assert.All(All<Bullet1>(), b => Assert.Equal(100, b.decay));
         Assert.Equal(270, player.orgin.rotation.eulerAngles.z, 3);
         Assert.Equal(2.5f, player.moveSpeed);
